@@ -1,0 +1,8 @@
+// The player's animation states, which ShitSonicController plays.
+public enum AnimationState
+{
+    idle,
+    jog,
+    run,
+    spin
+}
