@@ -19,7 +19,8 @@ public static class Example
         while (!Host.quit && (line = Console.ReadLine()) != null)
         {
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            for (int frame = 0; words.Length > 0 && frame < int.Parse(words[0]) && !Host.quit; frame++)
+            int frames = words.Length > 0 ? int.Parse(words[0]) : 0;
+            for (int frame = 0; frame < frames && !Host.quit; frame++)
             {
                 Host.Run(1, words[1..]);
                 if (Time.frameCount % 60 == 0)
