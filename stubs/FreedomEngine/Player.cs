@@ -8,7 +8,7 @@ public class Player : MonoBehaviour
 	public float hurtSpeed = 5f;
 	public float hurtTime = 0.5f;
 	public PlayerStateMachine stateMachine;
-	PlayerMotor motor;
+	public PlayerMotor motor;
 
 	void Start()
 	{
@@ -39,7 +39,7 @@ public class NormalPlayerState : PlayerState
 	// The knock is over: the player stands still.
 	public override void Enter( Player player )
 	{
-		player.GetComponent<PlayerMotor>().velocity = Vector3.zero;
+		player.motor.velocity = Vector3.zero;
 	}
 }
 

@@ -85,6 +85,7 @@ public static class Host
     internal static List<T> All<T>() =>
         objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<T>()).Where(c => !(c is Behaviour b) || b.enabled).ToList();
 
+    // A script that an earlier one in this round disabled or hid is passed over.
     static void Each(string message)
     {
         foreach (MonoBehaviour behaviour in All<MonoBehaviour>())
