@@ -66,7 +66,9 @@ public static class Example
 
     static void Stage()
     {
-        Box(Make("Ground", 50, -0.5f), 120, 1, false);
+        GameObject ground = Make("Ground", 50, -0.5f);
+        ground.layer = 8;
+        Box(ground, 120, 1, false);
 
         GameObject music = new GameObject("Music");
         AudioSource musicSource = Sound(music, "StageTheme", 60);
@@ -82,7 +84,7 @@ public static class Example
             ("playerAnim", player.AddComponent<Animator>()), ("playerRender", new GameObject("PlayerRender").transform),
             ("normalSonic", new GameObject("PlayerModel")), ("resultsSonic", Hidden("ResultsModel")),
             ("BoostParticles", player.AddComponent<ParticleSystem>()), ("boostAudio", Sound(player, "BoostLoop", 2)),
-            ("jump", "space"), ("accelTime", 10f), ("baseMoveSpeed", 8f), ("runMoveSpeed", 12f), ("jumpForce", 6f));
+            ("jump", "space"), ("accelTime", 10f), ("baseMoveSpeed", 8f), ("runMoveSpeed", 12f), ("jumpForce", 6f), ("Collision", (LayerMask)(1 << 8)));
 
         Host.Set(new GameObject("SplashScreen").AddComponent<SplashScreenLock>(), ("player_A", controller), ("Duration", 1f));
 

@@ -98,8 +98,8 @@ public class ShitSonicController : MonoBehaviour
                 if (speed <= 0.01f) animState = AnimationState.idle;
 
                 //movement states
-                if (speed > 0.01f || speed < -0.01f) animState = AnimationState.jog;
-                else if (speed > baseMoveSpeed) animState = AnimationState.run;
+                if (speed >= baseMoveSpeed || speed <= -baseMoveSpeed) animState = AnimationState.run;
+                else if (speed > 0.01f || speed < -0.01f) animState = AnimationState.jog;
             }
             else
             {
@@ -153,7 +153,7 @@ public class ShitSonicController : MonoBehaviour
     private void FixedUpdate()
     {
         //Create raycast hit from robot downwards to check if in contact with ground so we can get normal of current position
-        RaycastHit2D hit = Physics2D.Raycast(transform.position, -transform.up, 0.6f);
+        RaycastHit2D hit = Physics2D.Raycast(transform.position, -transform.up, 0.6f, Collision);
 
         //if raycast returned true, we are grounded put normal from raycast to normal var and set grounded to true
         if (hit)

@@ -84,9 +84,10 @@ public class GameTests
 
         Host.Run(10, "right");
         Assert.InRange(body.velocity.x, 0.5f, top - 1);
+        Assert.Equal("Stride", animator.state);
         Host.Run(50, "right");
         Assert.InRange(body.velocity.x, top - 0.2f, top + 0.2f);
-        Assert.Equal("Stride", animator.state);
+        Assert.Equal("Dash", animator.state);
         Assert.True(render.localScale.x > 0);
 
         Host.Run(5);
@@ -98,6 +99,8 @@ public class GameTests
         Host.Run(5, "left");
         Assert.True(body.velocity.x < 0);
         Assert.True(render.localScale.x < 0);
+        Host.Run(55, "left");
+        Assert.Equal("Dash", animator.state);
     }
 
     [Fact]
@@ -170,6 +173,7 @@ public class GameTests
         float charged = view.m_Lens.FieldOfView;
         Host.Run(30);
         Assert.True(player.Boosting);
+        Assert.Equal("Dash", player.GetComponent<Animator>().state);
         Assert.Equal(1, Heard("BoostPad plays BoostLaunch once"));
         Assert.True(Get<ParticleSystem>(player, "BoostParticles").isPlaying);
         Assert.True(Get<AudioSource>(player, "boostAudio").isPlaying);

@@ -35,6 +35,7 @@ public sealed class GameObject : Object
 
     public Transform transform { get; private set; }
     public bool activeSelf { get; private set; } = true;
+    public int layer;
 
     public void SetActive(bool value) => activeSelf = value;
 

@@ -1,5 +1,5 @@
 // Plain stand-in for the Unity engine's physics (not the engine): bodies fall and land on solid
-// boxes, triggers tell the scripts on both objects, and a ray finds solid boxes. Boxes don't turn.
+// boxes, triggers tell the scripts on both objects, and a ray finds boxes on its layers. Boxes don't turn.
 using System;
 using System.Collections.Generic;
 
@@ -7,7 +7,13 @@ namespace UnityEngine;
 
 public enum ForceMode2D { Impulse }
 
-public struct LayerMask { }
+public struct LayerMask
+{
+    public int value;
+
+    public static implicit operator int(LayerMask mask) => mask.value;
+    public static implicit operator LayerMask(int value) => new LayerMask { value = value };
+}
 
 public class Rigidbody2D : Component
 {
@@ -53,8 +59,9 @@ public static class Physics2D
 
     internal static readonly HashSet<(BoxCollider2D, BoxCollider2D)> touching = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 
-    // The nearest solid box that the ray enters; a box that holds the origin is not entered.
-    public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
+    // The nearest box on the mask's layers that the ray meets, triggers too; a box that holds the
+    // origin is met there, facing back along the ray.
+    public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
     {
         RaycastHit2D hit = new RaycastHit2D { distance = distance };
         Vector3 d = ((Vector3)direction).normalized;
@@ -63,10 +70,11 @@ public static class Physics2D
             Bounds b = box.bounds;
             var (x0, x1) = Slab(origin.x, d.x, b.min.x, b.max.x);
             var (y0, y1) = Slab(origin.y, d.y, b.min.y, b.max.y);
-            float enter = Math.Max(x0, y0);
-            if (box.isTrigger || enter < 0 || enter > Math.Min(x1, y1) || enter > hit.distance)
+            float enter = Math.Max(x0, y0), exit = Math.Min(x1, y1);
+            if ((1 << box.gameObject.layer & layerMask) == 0 || exit < 0 || enter > exit || enter > hit.distance)
                 continue;
-            Vector2 normal = x0 > y0 ? new Vector2(-Math.Sign(d.x), 0) : new Vector2(0, -Math.Sign(d.y));
+            Vector2 normal = enter <= 0 ? -d : x0 > y0 ? new Vector2(-Math.Sign(d.x), 0) : new Vector2(0, -Math.Sign(d.y));
+            enter = Math.Max(enter, 0);
             hit = new RaycastHit2D { collider = box, normal = normal, distance = enter };
         }
         return hit;
