@@ -20,9 +20,8 @@ public class DoubleBoostEffects : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector3 position = text.localPosition;
         // The offset is rebuilt around initialPosition every frame, so the shake never drifts.
-        position = Random.insideUnitSphere * TextShakeIntensity;
+        Vector3 position = Random.insideUnitSphere * TextShakeIntensity;
         text.localPosition = initialPosition + position;
 
         time += Time.deltaTime;

@@ -214,9 +214,8 @@ public class ShitSonicController : MonoBehaviour
             }
 
             //Apply speed to rigidbody velocity while retaining gravity/Y element
-            Vector2 move = new Vector2(speed, _rigidbody.velocity.y);
             // Keeping the current y velocity leaves gravity and the jump impulse in effect.
-            _rigidbody.velocity = move;
+            _rigidbody.velocity = new Vector2(speed, _rigidbody.velocity.y);
         }
     }
 
