@@ -64,7 +64,7 @@ public class Goalpost : MonoBehaviour
             fadeTime += (Time.deltaTime/jingleEndDelay);
             // Lerping from the current alpha makes the fade ease in, and alpha hits 1 when
             // fadeTime does.
-            alpha = Mathf.Lerp(alpha, 1, fadeTime/1);
+            alpha = Mathf.Lerp(alpha, 1, fadeTime);
             Color color = FadeOut.color;
             color.a = alpha;
             FadeOut.color = color;
